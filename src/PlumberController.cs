@@ -52,15 +52,15 @@ public class PlumberController : MonoBehaviour
         int[] tmodifiedTileSides= new int[] { 1, Convert.ToInt32(topActiveCount>=2), Convert.ToInt32(RightActiveCount >= 2), Convert.ToInt32(bottomtActiveCount >= 2) };
         Debug.Log(tmodifiedTileSides[0] + "," + tmodifiedTileSides[1] + "," + tmodifiedTileSides[2] + "," + tmodifiedTileSides[3]);
 
-        // Each case stores the shape in a base orientation and rotates the transform so the
-        // rotated sides match the flags; rotation adds to whatever angle the tile already has.
+        // Each case stores the shape in a base orientation and sets the tile's angle so the rotated
+        // sides match the flags, whatever angle the tile had before.
         if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 0) && (tmodifiedTileSides[3] == 0))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[2] = 0;
             modifuingTile.GetComponent<TileCheckerController>().sides[3] = 0;
-            modifuingTile.transform.Rotate(0f, 0f, 270f);
+            modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(1);
         }
         // A straight left-right pipe uses sides 0 and 2 with a 90 degree turn and sprite set 2.
@@ -70,7 +70,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 0;
             modifuingTile.GetComponent<TileCheckerController>().sides[2] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[3] = 0;
-            modifuingTile.transform.Rotate(0f, 0f, 90f);
+            modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(2);
         }
         if ((tmodifiedTileSides[1] == 0) && (tmodifiedTileSides[2] == 0) && (tmodifiedTileSides[3] == 1))
@@ -79,7 +79,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[2] = 0;
             modifuingTile.GetComponent<TileCheckerController>().sides[3] = 0;
-            modifuingTile.transform.Rotate(0f, 0f, 180f);
+            modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(1);
         }
         if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 1) && (tmodifiedTileSides[3] == 0))
@@ -88,7 +88,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[2] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[3] = 0;
-            modifuingTile.transform.Rotate(0f, 0f, 270f);
+            modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(3);
         }
         if ((tmodifiedTileSides[1] == 0) && (tmodifiedTileSides[2] == 1) && (tmodifiedTileSides[3] == 1))
@@ -97,7 +97,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[2] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[3] = 0;
-            modifuingTile.transform.Rotate(0f, 0f, 90f);
+            modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 270f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(3);
         }
         if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 0) && (tmodifiedTileSides[3] == 1))
@@ -106,17 +106,17 @@ public class PlumberController : MonoBehaviour
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[2] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[3] = 0;
-            modifuingTile.transform.Rotate(0f, 0f, 180f);
+            modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(3);
         }
-        // All open needs no turn; the zero rotation leaves the angle as it is.
+        // All open needs no turn, so the angle goes back to zero.
         if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 1) && (tmodifiedTileSides[3] == 1))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[2] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[3] = 1;
-            modifuingTile.transform.Rotate(0f, 0f, 0f);
+            modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(4);
         }
         
