@@ -1,8 +1,9 @@
 // A plain stand-in for the Unity engine, the host of the scripts in src/; Unity is not rebuilt here.
-// It holds only the members that src/ and example/ call, behaving as the scripts rely on: the scene
-// is a list of objects, components are plain instances, and a rotation keeps its Euler angles.
+// It holds only the members that src/ and the start (example/) call, behaving as the scripts rely
+// on: the scene is a list of objects, components are plain instances, a rotation keeps its angles.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -52,6 +53,13 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Quaternion rotation;
+        public Transform parent { get; private set; }
+
+        public void SetParent(Transform newParent)
+        {
+            parent = newParent;
+        }
+
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             Vector3 angles = rotation.eulerAngles;
@@ -61,6 +69,7 @@ namespace UnityEngine
 
     public class Sprite
     {
+        public string name;
     }
 
     public class SpriteRenderer : Component
@@ -82,6 +91,14 @@ namespace UnityEngine
             this.name = name;
             transform = AddComponent<Transform>();
             scene.Add(this);
+        }
+
+        /// <summary>
+        /// An object is active only while it and every parent are set active.
+        /// </summary>
+        public bool activeInHierarchy
+        {
+            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
@@ -111,7 +128,30 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            return scene.Find(go => go.tag == tag && go.activeSelf);
+            return scene.Find(go => go.tag == tag && go.activeInHierarchy);
+        }
+
+        public static GameObject Find(string name)
+        {
+            return scene.Find(go => go.name == name && go.activeInHierarchy);
+        }
+
+        /// <summary>
+        /// Calls the named method, private ones too, on every component of this object that has it.
+        /// </summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (Component component in components.ToArray())
+            {
+                MethodInfo method = component.GetType().GetMethod(methodName,
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                method?.Invoke(component, null);
+            }
+        }
+
+        internal static void ClearScene()
+        {
+            scene.Clear();
         }
     }
 
@@ -123,6 +163,20 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.Error.WriteLine(message);
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>
+        /// The stand-in has no scene files: loading starts an empty scene for the caller to build.
+        /// </summary>
+        public static void LoadScene(string sceneName)
+        {
+            GameObject.ClearScene();
         }
     }
 }
