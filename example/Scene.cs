@@ -50,7 +50,7 @@ public static class Scene
         for (int i = 0; i < 16; i++)
         {
             GameObject go = Make("c" + i, checkerGame);
-            Place(go, 0, i / 4, i % 4);
+            Place(go, checkerGame, i / 4, i % 4);
             go.transform.rotation = Quaternion.Euler(0f, 0f, CheckerAngles[i]);
             TileCheckerController tile = go.AddComponent<TileCheckerController>();
             tile.isEmpty = CheckerShapes[i] == Closed;
@@ -75,7 +75,7 @@ public static class Scene
             for (int i = 0; i < 4; i++)
             {
                 GameObject go = Make("c" + Edges[e] + i, checkerGame);
-                PlaceEdge(go, 0, e, i);
+                PlaceEdge(go, checkerGame, e, i);
                 CheckerEnergySourse cell = go.AddComponent<CheckerEnergySourse>();
                 cell.isSource = e == 0;
                 cell.isActive = e == 0;
@@ -92,6 +92,7 @@ public static class Scene
 
         GameObject plumberGame = Make("PlumberGame", null);
         plumberGame.tag = "PlumberGame";
+        plumberGame.transform.position = new Vector3(10f, 0f, 0f);
         // Opening the pipe board turns it by -9 degrees about y, so it starts at 9 to face front.
         plumberGame.transform.rotation = Quaternion.Euler(0f, 9f, 0f);
         GameObject plumberControllerObject = Make("PlumberController", null);
@@ -100,7 +101,7 @@ public static class Scene
         for (int i = 0; i < 16; i++)
         {
             GameObject go = Make("p" + i, plumberGame);
-            Place(go, 10, i / 4, i % 4);
+            Place(go, plumberGame, i / 4, i % 4);
             go.transform.rotation = Quaternion.Euler(0f, 0f, PipeAngles[i]);
             TilePlumberController tile = go.AddComponent<TilePlumberController>();
             tile.sides = (int[])PipeShapes[i].Clone();
@@ -115,7 +116,7 @@ public static class Scene
             for (int i = 0; i < 4; i++)
             {
                 GameObject go = Make("p" + Edges[e] + i, plumberGame);
-                PlaceEdge(go, 10, e, i);
+                PlaceEdge(go, plumberGame, e, i);
                 StartEnergyTileController cell = go.AddComponent<StartEnergyTileController>();
                 cell.isSource = e == 0;
                 cell.isActive = e == 0 && i == 0;
@@ -172,20 +173,12 @@ public static class Scene
             }
             screen.AppendLine(board.name + ", y angle " + board.transform.rotation.eulerAngles.y);
             string[,] cells = new string[6, 6];
-            float left = float.MaxValue;
-            foreach (GameObject go in Objects)
-            {
-                if (go.transform.parent == board.transform)
-                {
-                    left = Math.Min(left, go.transform.position.x);
-                }
-            }
             foreach (GameObject go in Objects)
             {
                 if (go.transform.parent == board.transform)
                 {
                     int row = 1 - (int)Math.Round(go.transform.position.y);
-                    int column = (int)Math.Round(go.transform.position.x - left);
+                    int column = (int)Math.Round(go.transform.position.x - board.transform.position.x);
                     cells[row, column] = go.name + " " + go.GetComponent<SpriteRenderer>().sprite.name + " " + go.transform.rotation.eulerAngles.z;
                 }
             }
@@ -220,17 +213,17 @@ public static class Scene
         return go;
     }
 
-    // A board's tiles lie at x = left + column + 1 and y = -row; its edge cells ring them.
-    static void Place(GameObject go, float left, int row, int column)
+    // A board's tiles lie at x = board's x + column + 1 and y = -row; its edge cells ring them.
+    static void Place(GameObject go, GameObject board, int row, int column)
     {
-        go.transform.position = new Vector3(left + column + 1, -row, 0f);
+        go.transform.position = new Vector3(board.transform.position.x + column + 1, -row, 0f);
     }
 
-    static void PlaceEdge(GameObject go, float left, int edge, int i)
+    static void PlaceEdge(GameObject go, GameObject board, int edge, int i)
     {
         int[] rows = { i, -1, i, 4 };
         int[] columns = { -1, i, 4, i };
-        Place(go, left, rows[edge], columns[edge]);
+        Place(go, board, rows[edge], columns[edge]);
     }
 
     static string ShapeName(int[] sides)
