@@ -165,9 +165,10 @@ public static class Scene
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder();
-        foreach (GameObject board in Objects)
+        foreach (string tag in new[] { "CheckerGame", "PlumberGame" })
         {
-            if (!(board.tag == "CheckerGame" || board.tag == "PlumberGame") || !board.activeInHierarchy)
+            GameObject board = GameObject.FindGameObjectWithTag(tag);
+            if (board == null)
             {
                 continue;
             }
@@ -191,12 +192,10 @@ public static class Scene
                 screen.AppendLine();
             }
         }
-        foreach (GameObject go in Objects)
+        GameObject final = GameObject.Find("FinalPicture");
+        if (final != null)
         {
-            if (go.name == "FinalPicture" && go.activeInHierarchy)
-            {
-                screen.AppendLine("final picture: " + go.name + " " + go.GetComponent<SpriteRenderer>().sprite.name);
-            }
+            screen.AppendLine("final picture: " + final.name + " " + final.GetComponent<SpriteRenderer>().sprite.name);
         }
         return screen.ToString();
     }
