@@ -174,7 +174,7 @@ public class ChecksControllerScript : MonoBehaviour
             if ((tiles[i*4].GetComponent<TileCheckerController>().getLeftSideConnection() == 1) & !tiles[i * 4].GetComponent<TileCheckerController>().isActive)
             {
                 tiles[i * 4].GetComponent<TileCheckerController>().changeActive();
-                ChekAdjastmentTiles(i * 4);
+                CheckAdjacentTiles(i * 4);
             }
         }
         bool cheker = true;
@@ -205,7 +205,7 @@ public class ChecksControllerScript : MonoBehaviour
     /// Depth-first flood: lights each unlit neighbour whose facing sides are both open, and toggles
     /// the outlet when an edge tile opens outward.
     /// </summary>
-    public Boolean ChekAdjastmentTiles(int tileNumber)
+    public Boolean CheckAdjacentTiles(int tileNumber)
     {
         Debug.Log("cheking adjustments for " + tiles[tileNumber].name);
         if ((tileNumber < 0) || (tileNumber > 15))
@@ -218,7 +218,7 @@ public class ChecksControllerScript : MonoBehaviour
            && (tiles[tileNumber - 4].GetComponent<TileCheckerController>().getBottomSideConnection() == 1))
         {
             tiles[tileNumber - 4].GetComponent<TileCheckerController>().changeActive();
-            ChekAdjastmentTiles(tileNumber - 4);
+            CheckAdjacentTiles(tileNumber - 4);
         }
         else if ((tileNumber - 4 < 0) && (tiles[tileNumber].GetComponent<TileCheckerController>().getTopSideConnection() == 1))
         {
@@ -241,7 +241,7 @@ public class ChecksControllerScript : MonoBehaviour
         {
 
             tiles[tileNumber - 1].GetComponent<TileCheckerController>().changeActive();
-            ChekAdjastmentTiles(tileNumber - 1);
+            CheckAdjacentTiles(tileNumber - 1);
         }
 
 
@@ -256,7 +256,7 @@ public class ChecksControllerScript : MonoBehaviour
         {
 
             tiles[tileNumber + 1].GetComponent<TileCheckerController>().changeActive();
-            ChekAdjastmentTiles(tileNumber + 1);
+            CheckAdjacentTiles(tileNumber + 1);
         }
         else if (((tileNumber == 3) || (tileNumber == 7) || (tileNumber == 11) || (tileNumber == 15))
             && (tiles[tileNumber].GetComponent<TileCheckerController>().getRightSideConnection() == 1))
@@ -273,7 +273,7 @@ public class ChecksControllerScript : MonoBehaviour
                     && (tiles[tileNumber + 4].GetComponent<TileCheckerController>().getTopSideConnection() == 1))
         {
             tiles[tileNumber + 4].GetComponent<TileCheckerController>().changeActive();
-            ChekAdjastmentTiles(tileNumber + 4);
+            CheckAdjacentTiles(tileNumber + 4);
         }
         else if (((tileNumber + 4) > 15)&&(tiles[tileNumber].GetComponent<TileCheckerController>().getBottomSideConnection() == 1))
         {

@@ -130,7 +130,7 @@ public class PlumberController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        EnergyProfiliate();
+        EnergyProliferate();
     }
 
     // Update is called once per frame
@@ -142,7 +142,7 @@ public class PlumberController : MonoBehaviour
     /// <summary>
     /// Same clear-then-flood pass as the checker board, but from one chosen source.
     /// </summary>
-    public void EnergyProfiliate()
+    public void EnergyProliferate()
     {
         foreach (GameObject go in tiles)
         {
@@ -180,7 +180,7 @@ public class PlumberController : MonoBehaviour
         if(tiles[activeStartTile*4].GetComponent<TilePlumberController>().getLeftSideConnection()==1)
         {
             tiles[activeStartTile * 4].GetComponent<TilePlumberController>().changeActive();
-            ChekAdjastmentTiles(activeStartTile * 4);
+            CheckAdjacentTiles(activeStartTile * 4);
         }
 
     }
@@ -188,7 +188,7 @@ public class PlumberController : MonoBehaviour
     /// <summary>
     /// Same flood rules as the checker board, over pipe tiles and the pipe board's outlets.
     /// </summary>
-    public Boolean ChekAdjastmentTiles(int tileNumber)
+    public Boolean CheckAdjacentTiles(int tileNumber)
     {
         Debug.Log("cheking adjustments for " + tiles[tileNumber].name);
         if ((tileNumber < 0) || (tileNumber > 15))
@@ -201,7 +201,7 @@ public class PlumberController : MonoBehaviour
             && (tiles[tileNumber - 4].GetComponent<TilePlumberController>().getBottomSideConnection() == 1))
         {
             tiles[tileNumber - 4].GetComponent<TilePlumberController>().changeActive();
-            ChekAdjastmentTiles(tileNumber - 4);
+            CheckAdjacentTiles(tileNumber - 4);
         }
         else if ((tileNumber - 4 <0)&&(tiles[tileNumber].GetComponent<TilePlumberController>().getTopSideConnection()==1))
         {
@@ -220,7 +220,7 @@ public class PlumberController : MonoBehaviour
         {
 
             tiles[tileNumber - 1].GetComponent<TilePlumberController>().changeActive();
-            ChekAdjastmentTiles(tileNumber - 1);
+            CheckAdjacentTiles(tileNumber - 1);
         }
 
 
@@ -235,7 +235,7 @@ public class PlumberController : MonoBehaviour
         {
 
             tiles[tileNumber + 1].GetComponent<TilePlumberController>().changeActive();
-            ChekAdjastmentTiles(tileNumber + 1);
+            CheckAdjacentTiles(tileNumber + 1);
         }
         else if (((tileNumber == 3) || (tileNumber == 7) || (tileNumber == 11) || (tileNumber == 15))
             && (tiles[tileNumber].GetComponent<TilePlumberController>().getRightSideConnection() == 1)) 
@@ -251,7 +251,7 @@ public class PlumberController : MonoBehaviour
                     && (tiles[tileNumber + 4].GetComponent<TilePlumberController>().getTopSideConnection() == 1))
         {
             tiles[tileNumber + 4].GetComponent<TilePlumberController>().changeActive();
-            ChekAdjastmentTiles(tileNumber + 4);
+            CheckAdjacentTiles(tileNumber + 4);
         }
         else if (((tileNumber + 4) > 15) && (tiles[tileNumber].GetComponent<TilePlumberController>().getBottomSideConnection() == 1))
         {

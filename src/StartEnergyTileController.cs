@@ -40,7 +40,7 @@ public class StartEnergyTileController : MonoBehaviour
             }
             changeActive();
         }
-            GameObject.FindGameObjectWithTag("PlumberController").GetComponent<PlumberController>().EnergyProfiliate();
+            GameObject.FindGameObjectWithTag("PlumberController").GetComponent<PlumberController>().EnergyProliferate();
 
 
     }

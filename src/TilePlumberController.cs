@@ -47,7 +47,7 @@ public class TilePlumberController : MonoBehaviour
     {        
         // Rotation changes every side mapping, so the flood is rerun straight after.
         gameObject.transform.Rotate(0f, 0f, 90f);
-        GameObject.FindGameObjectWithTag("PlumberController").GetComponent<PlumberController>().EnergyProfiliate();
+        GameObject.FindGameObjectWithTag("PlumberController").GetComponent<PlumberController>().EnergyProliferate();
     }
 
     public void ChangeSprite()
