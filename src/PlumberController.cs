@@ -39,22 +39,22 @@ public class PlumberController : MonoBehaviour
                 RightActiveCount++;
             }
         }
-        int bottomtActiveCount = 0;
+        int bottomActiveCount = 0;
         foreach (GameObject go in bottomEnergyTiles)
         {
             if (go.GetComponent<StartEnergyTileController>().isActive)
             {
-                bottomtActiveCount++;
+                bottomActiveCount++;
             }
         }
         // Left is always open; each of top, right and bottom counts as open only when at least two
         // of its four outlets are lit, e.g. 2 top and 1 right gives 1,1,0,0.
-        int[] tmodifiedTileSides= new int[] { 1, Convert.ToInt32(topActiveCount>=2), Convert.ToInt32(RightActiveCount >= 2), Convert.ToInt32(bottomtActiveCount >= 2) };
-        Debug.Log(tmodifiedTileSides[0] + "," + tmodifiedTileSides[1] + "," + tmodifiedTileSides[2] + "," + tmodifiedTileSides[3]);
+        int[] modifiedTileSides= new int[] { 1, Convert.ToInt32(topActiveCount>=2), Convert.ToInt32(RightActiveCount >= 2), Convert.ToInt32(bottomActiveCount >= 2) };
+        Debug.Log(modifiedTileSides[0] + "," + modifiedTileSides[1] + "," + modifiedTileSides[2] + "," + modifiedTileSides[3]);
 
         // Each case stores the shape in a base orientation and sets the tile's angle so the rotated
         // sides match the flags, whatever angle the tile had before.
-        if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 0) && (tmodifiedTileSides[3] == 0))
+        if ((modifiedTileSides[1] == 1) && (modifiedTileSides[2] == 0) && (modifiedTileSides[3] == 0))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
@@ -64,7 +64,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.GetComponent<TileCheckerController>().setSprites(1);
         }
         // A straight left-right pipe uses sides 0 and 2 with a 90 degree turn and sprite set 2.
-        if ((tmodifiedTileSides[1] == 0) && (tmodifiedTileSides[2] == 1) && (tmodifiedTileSides[3] == 0))
+        if ((modifiedTileSides[1] == 0) && (modifiedTileSides[2] == 1) && (modifiedTileSides[3] == 0))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 0;
@@ -73,7 +73,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(2);
         }
-        if ((tmodifiedTileSides[1] == 0) && (tmodifiedTileSides[2] == 0) && (tmodifiedTileSides[3] == 1))
+        if ((modifiedTileSides[1] == 0) && (modifiedTileSides[2] == 0) && (modifiedTileSides[3] == 1))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
@@ -82,7 +82,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(1);
         }
-        if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 1) && (tmodifiedTileSides[3] == 0))
+        if ((modifiedTileSides[1] == 1) && (modifiedTileSides[2] == 1) && (modifiedTileSides[3] == 0))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
@@ -91,7 +91,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(3);
         }
-        if ((tmodifiedTileSides[1] == 0) && (tmodifiedTileSides[2] == 1) && (tmodifiedTileSides[3] == 1))
+        if ((modifiedTileSides[1] == 0) && (modifiedTileSides[2] == 1) && (modifiedTileSides[3] == 1))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
@@ -100,7 +100,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.transform.rotation = Quaternion.Euler(0f, 0f, 270f);
             modifuingTile.GetComponent<TileCheckerController>().setSprites(3);
         }
-        if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 0) && (tmodifiedTileSides[3] == 1))
+        if ((modifiedTileSides[1] == 1) && (modifiedTileSides[2] == 0) && (modifiedTileSides[3] == 1))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
@@ -110,7 +110,7 @@ public class PlumberController : MonoBehaviour
             modifuingTile.GetComponent<TileCheckerController>().setSprites(3);
         }
         // All open needs no turn, so the angle goes back to zero.
-        if ((tmodifiedTileSides[1] == 1) && (tmodifiedTileSides[2] == 1) && (tmodifiedTileSides[3] == 1))
+        if ((modifiedTileSides[1] == 1) && (modifiedTileSides[2] == 1) && (modifiedTileSides[3] == 1))
         {
             modifuingTile.GetComponent<TileCheckerController>().sides[0] = 1;
             modifuingTile.GetComponent<TileCheckerController>().sides[1] = 1;
