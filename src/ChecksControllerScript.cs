@@ -98,9 +98,9 @@ public class ChecksControllerScript : MonoBehaviour
                 tiles[emptyTileNumber].transform.position = tiles[tileNumber].transform.position;
                 tiles[tileNumber].transform.position = tarPos;
 
-                GameObject mem = tiles[emptyTileNumber];
+                GameObject emptyTile = tiles[emptyTileNumber];
                 tiles[emptyTileNumber] = tiles[tileNumber];
-                tiles[tileNumber] = mem;
+                tiles[tileNumber] = emptyTile;
 
                 // Connections change with layout, so lighting is recomputed after every slide.
                 EnergyProliferate();
@@ -177,16 +177,16 @@ public class ChecksControllerScript : MonoBehaviour
                 CheckAdjacentTiles(i * 4);
             }
         }
-        bool cheker = true;
+        bool allTargetsLit = true;
         foreach (GameObject go in winnigTiles)
         {
             if (go.GetComponent<CheckerEnergySourse>().isActive == false)
             {
-                cheker = false;
+                allTargetsLit = false;
             }
         }
         // Victory needs at least one target, so an empty target list never counts as a win.
-        if (winnigTiles.Count > 0 & cheker)
+        if (winnigTiles.Count > 0 & allTargetsLit)
         {
             Victory();
         }

@@ -83,9 +83,9 @@ public class TileCheckerController : MonoBehaviour
     /// <summary>
     /// Sets which sprite pair ChangeSprite uses; values outside 1..4 leave the current pair.
     /// </summary>
-    internal void setSprites(int v)
+    internal void setSprites(int pair)
     {
-        switch (v)
+        switch (pair)
         {
             case 1:
                 activeSprite = activeSprite1;
