@@ -15,7 +15,7 @@ public class CheckerEnergySourse : MonoBehaviour
     public Sprite TargetNonActiveSprite;
 
     /// <summary>
-    /// Connection flags per side, 1 meaning open; not read by the shown controller, which checks
+    /// Connection flags per side, 1 meaning open; not read by ChecksControllerScript, which checks
     /// only isActive and isTarget.
     /// </summary>
     public int[] sides = new int[4];
@@ -37,8 +37,7 @@ public class CheckerEnergySourse : MonoBehaviour
     /// </summary>
     private void OnMouseDown()
     {
-        GameObject controller = GameObject.FindGameObjectWithTag("CheckerController");
-        controller.GetComponent <ChecksControllerScript>().EnergyProliferate();
+        GameObject.FindGameObjectWithTag("CheckerController").GetComponent<ChecksControllerScript>().EnergyProliferate();
 
     }
 
